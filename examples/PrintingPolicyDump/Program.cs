@@ -33,7 +33,7 @@ namespace Obrotro.GroupPolicy.Examples
                 {
                     var value = property.GetValue(settings);
                     var list = value as IEnumerable<string>;
-                    Console.WriteLine("{0} = {1}", property.Name, list == null || value is string ? value : string.Join(";", list));
+                    Console.WriteLine("{0} = {1}", property.Name, list == null ? value : string.Join(";", list));
                 }
             }
         }
