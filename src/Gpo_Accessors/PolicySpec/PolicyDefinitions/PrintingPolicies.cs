@@ -23,7 +23,7 @@ namespace Obrotro.GroupPolicy.GpfxObjects
 
             if (preload)
             {
-                Settings.Caching = (CacheSetting)1;
+                Settings.Caching = CacheSetting.Preload;
             }
 
             Settings.Init();
